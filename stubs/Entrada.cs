@@ -33,10 +33,11 @@ namespace UnityEngine
         public static float GetAxis(string eixo)
         {
             float Eixo(KeyCode menos, KeyCode mais) => (GetKey(mais) ? 1f : 0f) - (GetKey(menos) ? 1f : 0f);
+            float Dous(float a, float b) => Math.Clamp(a + b, -1f, 1f);
             switch (eixo)
             {
-                case "Horizontal": return Mathf.Clamp01(Eixo(KeyCode.A, KeyCode.D) + Eixo(KeyCode.LeftArrow, KeyCode.RightArrow) + 1) * 2 - 1;
-                case "Vertical": return Mathf.Clamp01(Eixo(KeyCode.S, KeyCode.W) + Eixo(KeyCode.DownArrow, KeyCode.UpArrow) + 1) * 2 - 1;
+                case "Horizontal": return Dous(Eixo(KeyCode.A, KeyCode.D), Eixo(KeyCode.LeftArrow, KeyCode.RightArrow));
+                case "Vertical": return Dous(Eixo(KeyCode.S, KeyCode.W), Eixo(KeyCode.DownArrow, KeyCode.UpArrow));
                 case "DousHorizontal": return Eixo(KeyCode.J, KeyCode.L);
                 case "DousVertical": return Eixo(KeyCode.K, KeyCode.I);
                 default: throw new ArgumentException("Input Axis " + eixo + " is not setup.");

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+// As esceas que Unity cargaría, rexistradas polo seu nome
+public static class Esceas
+{
+    public static void Rexistrar()
+    {
+        Motor.esceas["InicioVolta"] = EsceaInicioVolta.Construir;
+    }
+}
