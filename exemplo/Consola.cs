@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // A consola: le as ordes, corre os fotogramas e conta o que cambiou na pantalla
-public static class Consola
+public class Consola
 {
     struct Estado
     {
@@ -26,50 +26,68 @@ public static class Consola
         posicionPropia = o.transform.localPosition
     });
 
-    public static void Executar(string escea, TextReader entrada, TextWriter saida)
+    Dictionary<GameObject, Estado> foto;
+
+    // Constrúe a escea pedida; sen ela, só conta "non hai"
+    public Consola(string escea)
     {
         Esceas.Rexistrar();
         Motor.sair = false;
-        Dictionary<GameObject, Estado> foto = null;
-        Action aoCargar = () => foto = Foto();
-        Motor.aoCargarEscea += aoCargar;
+        Motor.aoCargarEscea += AoCargar;
+        Motor.CargarEscea(escea);
+        Motor.sucesos.Remove("escea " + escea);
+    }
+
+    void AoCargar() { foto = Foto(); }
+
+    public bool Aberta => foto != null && !Motor.sair;
+
+    // Unha orde e o seu informe: o que cambiou, unha liña cada cousa
+    public List<string> Orde(string liña)
+    {
+        string[] partes = liña.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (partes.Length > 0) { Executar(partes); }
+        List<string> informe = Motor.sucesos.Distinct().ToList();
+        Motor.sucesos.Clear();
+        Dictionary<GameObject, Estado> agora = Foto();
+        foreach (var par in foto.Where(p => p.Value.activo && !agora.ContainsKey(p.Key)))
+        {
+            informe.Add("inactivo " + par.Key.name);
+        }
+        foreach (var par in agora)
+        {
+            string nome = par.Key.name;
+            if (!foto.TryGetValue(par.Key, out Estado antes))
+            {
+                if (par.Value.activo) { informe.Add("activo " + nome); }
+                continue;
+            }
+            if (antes.activo != par.Value.activo) { informe.Add((par.Value.activo ? "activo " : "inactivo ") + nome); }
+            if (antes.texto != par.Value.texto) { informe.Add("texto " + nome + ": " + par.Value.texto.Replace("\n", "\\n")); }
+            if (!antes.posicionPropia.Equals(par.Value.posicionPropia)) { informe.Add("posición " + nome + ": " + par.Value.posicion); }
+        }
+        foto = agora;
+        return informe;
+    }
+
+    public void Pechar() { Motor.aoCargarEscea -= AoCargar; }
+
+    public static void Executar(string escea, TextReader entrada, TextWriter saida)
+    {
+        Consola consola = new Consola(escea);
         try
         {
-            Motor.CargarEscea(escea);
-            if (foto == null) { saida.WriteLine(Motor.sucesos.Last()); return; }
-            Motor.sucesos.Clear();
+            if (consola.foto == null) { saida.WriteLine(Motor.sucesos.Last()); return; }
             string liña;
-            while (!Motor.sair && (liña = entrada.ReadLine()) != null)
+            while (consola.Aberta && (liña = entrada.ReadLine()) != null)
             {
-                string[] partes = liña.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (partes.Length == 0) { continue; }
-                Orde(partes);
-                List<string> informe = Motor.sucesos.Distinct().ToList();
-                Motor.sucesos.Clear();
-                Dictionary<GameObject, Estado> agora = Foto();
-                foreach (var par in foto.Where(p => p.Value.activo && !agora.ContainsKey(p.Key)))
-                {
-                    informe.Add("inactivo " + par.Key.name);
-                }
-                foreach (var par in agora)
-                {
-                    string nome = par.Key.name;
-                    if (!foto.TryGetValue(par.Key, out Estado antes))
-                    {
-                        if (par.Value.activo) { informe.Add("activo " + nome); }
-                        continue;
-                    }
-                    if (antes.activo != par.Value.activo) { informe.Add((par.Value.activo ? "activo " : "inactivo ") + nome); }
-                    if (antes.texto != par.Value.texto) { informe.Add("texto " + nome + ": " + par.Value.texto.Replace("\n", "\\n")); }
-                    if (!antes.posicionPropia.Equals(par.Value.posicionPropia)) { informe.Add("posición " + nome + ": " + par.Value.posicion); }
-                }
-                foto = agora;
-                foreach (string l in informe) { saida.WriteLine(l); }
+                if (liña.Trim() == "") { continue; }
+                foreach (string l in consola.Orde(liña)) { saida.WriteLine(l); }
                 saida.WriteLine();
             }
             foreach (string g in PlayerPrefs.Gardados()) { saida.WriteLine("gardado " + g); }
         }
-        finally { Motor.aoCargarEscea -= aoCargar; }
+        finally { consola.Pechar(); }
     }
 
     static GameObject Buscar(string nome)
@@ -79,7 +97,7 @@ public static class Consola
         return o;
     }
 
-    static void Orde(string[] p)
+    static void Executar(string[] p)
     {
         if (float.TryParse(p[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float segundos))
         {

@@ -6,5 +6,6 @@ public static class Esceas
     public static void Rexistrar()
     {
         Motor.esceas["InicioVolta"] = EsceaInicioVolta.Construir;
+        Motor.esceas["Xogo"] = EsceaXogo.Construir;
     }
 }

@@ -101,7 +101,7 @@ public class MenuTests
     public void M5_saír_da_zona_sen_xogar_agocha_a_segunda_carrilana()
     {
         string saida = Xogar("InicioVolta", "tocar carrilanaMenu spriteZona", "2", "deixar carrilanaMenu spriteZona", "1.1");
-        Assert.StartsWith("activo segundaCarrilana\n\nson carrilanaSonDous\n\n\ninactivo segundaCarrilana\n", saida);
+        Assert.StartsWith("son musicaMenu\nson carrilanaSon\nactivo segundaCarrilana\n\nson carrilanaSonDous\n\n\ninactivo segundaCarrilana\n", saida);
     }
 
     [Fact]

@@ -371,5 +371,7 @@ public class ControladorEstrada : MonoBehaviour
     public void Personaxe(ControladorPersonaxeUn controladorPersonaxeInput)
     {
         controladorPersonaxe = controladorPersonaxeInput;
+        foreach (VelocidadePickup v in GetComponentsInChildren<VelocidadePickup>(true)) { v.controladorPersonaxe = controladorPersonaxe; }
+        foreach (ChivatoTrigo c in GetComponentsInChildren<ChivatoTrigo>(true)) { c.controladorPersonaxe = controladorPersonaxe; }
     }
 }
