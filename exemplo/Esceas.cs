@@ -8,5 +8,6 @@ public static class Esceas
         Motor.esceas["InicioVolta"] = EsceaInicioVolta.Construir;
         Motor.esceas["Xogo"] = EsceaXogo.Construir;
         Motor.esceas["Tenda"] = EsceaTenda.Construir;
+        Motor.esceas["Records"] = EsceaRecords.Construir;
     }
 }

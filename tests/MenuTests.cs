@@ -64,7 +64,7 @@ public class MenuTests
     {
         string saida = Xogar("InicioVolta", "tocar carrilanaMenu botonRecords", "1.1", "0.1");
         Assert.Contains("animación botonRecords: Pulsado\nanimación transicions: Fora\nson botonSon\n\n\n", saida);
-        Assert.Contains("\n\nnon hai Records\n", saida);
+        Assert.Contains("son botonSon\n\n\nescea Records\n", saida);
     }
 
     [Fact]

@@ -229,6 +229,7 @@ public class Records : MonoBehaviour
         if(PlayerPrefs.GetInt("trocados") == 3)
         {
             controladorGuardado.Reiniciar();
+            return;
         }
         if (PlayerPrefs.GetInt("trocados") == 2)
         {

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+using static Construtor;
+
+// Os records: as tres marcas, os puntos e o botón de trocalas
+public static class EsceaRecords
+{
+    public static void Construir()
+    {
+        GameObject r = Obx("records");
+        Records records = r.AddComponent<Records>();
+        records.recordsText = Lista("recordsText", 6, n => Texto(n, r));
+        records.nomesText = Lista("nomesText", 6, n => Texto(n, r));
+        records.puntosText = Texto("puntosText", r);
+        records.puntosTextS = Texto("puntosTextS", r);
+        records.trocarText = Texto("trocarText", r);
+        records.trocarTextS = Texto("trocarTextS", r);
+        records.mensaxeText = Texto("mensaxeText", r);
+        records.mensaxeTextS = Texto("mensaxeTextS", r);
+        records.advertenciaText = Texto("advertenciaText", r);
+        records.trocarText.text = records.trocarTextS.text = "TROCAR";
+        records.sonTrocado = Son("sonTrocado", 1f, false, false, r);
+        records.sonNon = Son("sonNon", 0.5f, false, false, r);
+
+        ControladorGuardado guardado = Obx("controladorGuardado").AddComponent<ControladorGuardado>();
+        guardado.recordList = new List<float> { 0, 0, 0 };
+        guardado.logros = new List<bool>();
+        GameObject obxTransicions = Obx("transicions");
+        Transicions transicions = obxTransicions.AddComponent<Transicions>();
+        transicions.transicionAnimator = obxTransicions.AddComponent<Animator>();
+        transicions.controladorGuardado = guardado;
+        guardado.transicions = transicions;
+        records.controladorGuardado = guardado;
+    }
+}
