@@ -49,6 +49,19 @@ public static class Construtor
         return c;
     }
 
+    // ControladorGuardado e a súa Transicions, coma en cada escea
+    public static ControladorGuardado Guardado()
+    {
+        ControladorGuardado guardado = Obx("controladorGuardado").AddComponent<ControladorGuardado>();
+        guardado.recordList = new List<float> { 0, 0, 0 };
+        guardado.logros = new List<bool>();
+        GameObject o = Obx("transicions");
+        guardado.transicions = o.AddComponent<Transicions>();
+        guardado.transicions.transicionAnimator = o.AddComponent<Animator>();
+        guardado.transicions.controladorGuardado = guardado;
+        return guardado;
+    }
+
     // Os elementos dunha lista: nome do campo e índice
     public static List<T> Lista<T>(string nome, int n, Func<string, T> crear)
     {

@@ -12,23 +12,17 @@ public static class EsceaInicioVolta
         AudioSource musicaMenu = Son("musicaMenu", 60f, true, true);
         AudioSource temaOrixinal = Son("temaOrixinal", 30f);
 
-        ControladorGuardado guardado = Obx("controladorGuardado").AddComponent<ControladorGuardado>();
-        guardado.recordList = new List<float> { 0, 0, 0 };
-        guardado.logros = new List<bool>();
+        ControladorGuardado guardado = Guardado();
         guardado.musicaBit = musicaMenu;
         guardado.musicaOrixinal = temaOrixinal;
 
-        GameObject obxTransicions = Obx("transicions");
-        Transicions transicions = obxTransicions.AddComponent<Transicions>();
-        transicions.transicionAnimator = obxTransicions.AddComponent<Animator>();
+        Transicions transicions = guardado.transicions;
         transicions.controis = Obx("controis", 0, false);
         transicions.textoControis = Texto("textoControis", transicions.controis);
         transicions.animTextoControis = transicions.textoControis.gameObject.AddComponent<Animator>();
         transicions.botonSon = Son("botonSon");
         transicions.btnXogarRecordsAnim = Animador("btnXogarRecordsAnim");
-        transicions.controladorGuardado = guardado;
         transicions.menuInicio = true;
-        guardado.transicions = transicions;
 
         GameObject obxCarrilana = Tocable("carrilanaMenu", 8);
         Rigidbody rb = obxCarrilana.AddComponent<Rigidbody>();

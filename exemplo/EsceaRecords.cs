@@ -22,14 +22,7 @@ public static class EsceaRecords
         records.sonTrocado = Son("sonTrocado", 1f, false, false, r);
         records.sonNon = Son("sonNon", 0.5f, false, false, r);
 
-        ControladorGuardado guardado = Obx("controladorGuardado").AddComponent<ControladorGuardado>();
-        guardado.recordList = new List<float> { 0, 0, 0 };
-        guardado.logros = new List<bool>();
-        GameObject obxTransicions = Obx("transicions");
-        Transicions transicions = obxTransicions.AddComponent<Transicions>();
-        transicions.transicionAnimator = obxTransicions.AddComponent<Animator>();
-        transicions.controladorGuardado = guardado;
-        guardado.transicions = transicions;
+        ControladorGuardado guardado = Guardado();
         records.controladorGuardado = guardado;
     }
 }

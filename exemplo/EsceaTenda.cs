@@ -11,14 +11,7 @@ public static class EsceaTenda
         GameObject t = Obx("tenda");
         Tenda tenda = t.AddComponent<Tenda>();
 
-        ControladorGuardado guardado = Obx("controladorGuardado").AddComponent<ControladorGuardado>();
-        guardado.recordList = new List<float> { 0, 0, 0 };
-        guardado.logros = new List<bool>();
-        GameObject obxTransicions = Obx("transicions");
-        Transicions transicions = obxTransicions.AddComponent<Transicions>();
-        transicions.transicionAnimator = obxTransicions.AddComponent<Animator>();
-        transicions.controladorGuardado = guardado;
-        guardado.transicions = transicions;
+        ControladorGuardado guardado = Guardado();
         tenda.controladorGuardado = guardado;
 
         tenda.nomesCarrilanasLista = new List<string> { "básica", "clásico", "bólido", "barril", "viño", "ataúde", "picapedra", "cabra", "homer" };

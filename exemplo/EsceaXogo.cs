@@ -27,14 +27,8 @@ public static class EsceaXogo
         ControladorSon son = Obx("controladorSon").AddComponent<ControladorSon>();
         ObstaculosVisuais visuais = Obx("obstaculosVisuais").AddComponent<ObstaculosVisuais>();
         ControladorInterfaz interfaz = Obx("controladorInterfaz").AddComponent<ControladorInterfaz>();
-        ControladorGuardado guardado = Obx("controladorGuardado").AddComponent<ControladorGuardado>();
-        guardado.recordList = new List<float> { 0, 0, 0 };
-        guardado.logros = new List<bool>();
-        GameObject obxTransicions = Obx("transicions");
-        Transicions transicions = obxTransicions.AddComponent<Transicions>();
-        transicions.transicionAnimator = obxTransicions.AddComponent<Animator>();
-        transicions.controladorGuardado = guardado;
-        guardado.transicions = transicions;
+        ControladorGuardado guardado = Guardado();
+        Transicions transicions = guardado.transicions;
         creador.controladorXogo = xogo; creador.controladorEstrada = estrada; creador.controladorSon = son;
         creador.controladorInterfaz = interfaz; creador.controladorGuardado = guardado;
 
