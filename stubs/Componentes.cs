@@ -102,7 +102,6 @@ namespace UnityEngine
         public void SetTrigger(string nome) { Motor.sucesos.Add("animación " + gameObject.name + ": " + nome); }
         public void SetBool(string nome, bool valor) { bools[nome] = valor; }
         public void SetFloat(string nome, float valor) { floats[nome] = valor; }
-        public bool GetBool(string nome) => bools.TryGetValue(nome, out bool v) && v;
         public float GetFloat(string nome) => floats.TryGetValue(nome, out float v) ? v : 0f;
     }
 

@@ -150,7 +150,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Erro(mb, nome, e.InnerException); }
         }
 
-        public static MethodInfo Metodo(Type tipo, string nome)
+        static MethodInfo Metodo(Type tipo, string nome)
         {
             if (!metodos.TryGetValue((tipo, nome), out MethodInfo metodo))
             {
@@ -200,7 +200,7 @@ namespace UnityEngine
             return o.componentes.OfType<Collider>().FirstOrDefault(c => c.enabled);
         }
 
-        public static void Enviar(GameObject o, string mensaxe, object argumento)
+        static void Enviar(GameObject o, string mensaxe, object argumento)
         {
             if (!o.activeInHierarchy) { return; }
             foreach (MonoBehaviour mb in o.componentes.OfType<MonoBehaviour>().ToList()) { Chamar(mb, mensaxe, argumento); }

@@ -33,7 +33,6 @@ namespace Cinemachine
 
     public class CinemachineImpulseSource : UnityEngine.Behaviour
     {
-        public float forzaUltimoImpulso;
-        public void GenerateImpulse(float forza) { forzaUltimoImpulso = forza; }
+        public void GenerateImpulse(float forza) { }
     }
 }
