@@ -136,8 +136,9 @@ public class Consola
     {
         MonoBehaviour mb = o.GetComponentsInChildren<MonoBehaviour>(true)
             .FirstOrDefault(c => c.gameObject == o && c.GetType().GetMethod(metodo, BindingFlags.Public | BindingFlags.Instance) != null);
-        if (mb == null) { Motor.sucesos.Add("non hai " + metodo); return; }
-        ParameterInfo[] parametros = mb.GetType().GetMethod(metodo, BindingFlags.Public | BindingFlags.Instance).GetParameters();
+        MethodInfo publico = mb?.GetType().GetMethod(metodo, BindingFlags.Public | BindingFlags.Instance);
+        if (publico == null) { Motor.sucesos.Add("non hai " + metodo); return; }
+        ParameterInfo[] parametros = publico.GetParameters();
         object[] valores = new object[parametros.Length];
         if (parametros.Length == 1)
         {

@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             sonando = true; pausadoEn = -1; comezo = Motor.tempo + atraso;
             if (atraso <= 0) { Motor.sucesos.Add("son " + gameObject.name); }
-            else { gameObject.AddComponent<AtrasoSon>().son = this; }
+            else { AtrasoSon espera = gameObject.AddComponent<AtrasoSon>(); espera.son = this; espera.cando = comezo; }
         }
 
         public void Stop() { sonando = false; pausadoEn = -1; }
@@ -77,18 +77,16 @@ namespace UnityEngine
         }
 
         internal bool Comeza(double cando) => sonando && pausadoEn < 0 && comezo == cando;
-        internal double Comezo => comezo;
     }
 
     // Conta "son" cando un PlayDelayed chega á súa hora
     class AtrasoSon : MonoBehaviour
     {
         public AudioSource son;
-        double cando = -1;
+        public double cando;
 
         void Update()
         {
-            if (cando < 0) { cando = son.Comezo; }
             if (!son.Comeza(cando)) { Destroy(this); }
             else if (Motor.tempo + Time.deltaTime >= cando - 1e-6) { Motor.sucesos.Add("son " + son.gameObject.name); Destroy(this); }
         }
