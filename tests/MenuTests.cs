@@ -49,6 +49,8 @@ public class MenuTests
         Assert.Contains("son destruirSon", saida);
         Assert.Contains("inactivo obstaculoAereo", saida);
         Assert.EndsWith("inactivo otomanoObx\n\ngardado distanciaReinicio = 0\ngardado tipoMusica = 0\n", saida);
+        Xogar("InicioVolta", "1 W", "tocar carrilanaMenu otomano", "tocar carrilanaMenu otomano", "20.1", "tocar carrilanaMenu otomano", "1");
+        Assert.True(Comp<CaralladasCarrilanaMenu>("carrilanaMenu").invincible);
     }
 
     [Fact]
@@ -95,6 +97,8 @@ public class MenuTests
         saida = Xogar("InicioVolta", "tocar carrilanaMenu spriteZona", "0.1 Return", "1 I L", "0.1 X");
         Assert.EndsWith("inactivo segundaCarrilana\nposición segundaCarrilana: (2.80, 3.22, 0.00)\ninactivo controladorCamX1\ninactivo controladorCamX2\nactivo controladroCam1X\n\n"
             + "gardado distanciaReinicio = 0\ngardado tipoMusica = 0\n", saida);
+        Xogar("InicioVolta", "tocar carrilanaMenu spriteZona", "0.1 Return", "0.1 X", "0.3");
+        Assert.Equal(1, Comp<Cinemachine.CinemachineVirtualCamera>("camaraAchegamento").Priority);
     }
 
     [Fact]

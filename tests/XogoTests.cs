@@ -58,6 +58,27 @@ public class XogoTests
     }
 
     [Fact]
+    public void X2_entre_8000_e_10000_tamén_saen_obstaculos_extra()
+    {
+        Correr("1.2");
+        ControladorEstrada estrada = Comp<ControladorEstrada>("controladorEstrada");
+        foreach (GameObject o in Motor.obxectos.Where(o => o.GetComponent<VelocidadePickup>() != null)) { o.SetActive(false); }
+        estrada.distanciaPercorrida = 9000;
+        estrada.SpawnFilloas(0);
+        Seguir("1.1");
+        Assert.Contains(Motor.obxectos, o => (o.name.StartsWith("obstaculosChan") || o.name == "tronco" || o.name.StartsWith("pickupsSalto")) && o.activeSelf);
+    }
+
+    [Fact]
+    public void X2_a_guitarra_ou_o_ventolin_que_toca_o_trigo_volve_ao_comezo()
+    {
+        Correr("0.1");
+        Obx("pickupsMuni0").SetActive(true);
+        Obx("obstaculosChan0").SetActive(true);
+        Assert.Contains("inactivo pickupsMuni0", Seguir("0.1", "tocar pickupsMuni0 obstaculosChan0"));
+    }
+
+    [Fact]
     public void X2_a_velocidade_da_estrada_tope_en_2_5()
     {
         PlayerPrefs.SetInt("controisInicio", 1);
@@ -135,7 +156,7 @@ public class XogoTests
     [InlineData(3, "", 3)]
     [InlineData(5, "x1'5", 5 + 2.5f)]
     [InlineData(10, "x2", 20)]
-    [InlineData(50, "x5", 50 + 125)]
+    [InlineData(50, "x5", 50 + 200)]
     public void X4_o_combo_paga_o_seu_multiplicador_aos_3_s(float puntos, string multiplicador, float total)
     {
         PlayerPrefs.SetInt("controisInicio", 1);
@@ -198,7 +219,7 @@ public class XogoTests
 
     [Theory]
     [InlineData(1, "obstaculosChan1")]
-    [InlineData(2, "obstaculosChan0")]
+    [InlineData(2, "obstaculosChan2")]
     public void X5_trigo_nos_tres_carrís_o_chivato_quita_un_polo_carril_do_xogador(int carril, string quitado)
     {
         PlayerPrefs.SetInt("controisInicio", 1);
@@ -254,6 +275,23 @@ public class XogoTests
         string saida = Correr("0.1", "0.1 A", "0.1 A", "1");
         Assert.Contains("texto reiniciarText: REINICIAR DENDE 1000m", saida);
         Assert.Equal(5000f, PlayerPrefs.GetFloat("distanciaReinicio"));
+    }
+
+    [Fact]
+    public void X7_o_volume_da_musica_baixa_e_volve_co_seu_tempo()
+    {
+        PlayerPrefs.SetInt("controisInicio", 1);
+        Correr("0.1");
+        ControladorSon son = Comp<ControladorSon>("controladorSon");
+        son.tempoVolume = 0.5f;
+        son.BaixarVolume();
+        Seguir("1");
+        Assert.False(son.baixarVolume);
+        son.tempoVolume = 0.5f;
+        son.SubirVolume();
+        Seguir("1");
+        Assert.False(son.subirVolume);
+        Assert.Equal(0.73f, Comp<AudioSource>("musicaBit0").volume);
     }
 
     [Fact]

@@ -250,7 +250,7 @@ public class ControladorInterfaz : MonoBehaviour
                 controladorXogo.PuntosMais(recargaPuntos);
             }else if (recargaPuntos >= 30 && recargaPuntos < 100)
             {
-                controladorXogo.PuntosMais(recargaPuntos * 2.5f);
+                controladorXogo.PuntosMais(recargaPuntos * 4);
             }
 
             recargaPuntos = 0f;

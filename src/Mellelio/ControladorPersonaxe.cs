@@ -168,7 +168,7 @@ public class ControladorPersonaxeUn : MonoBehaviour
                 }
             }
         }
-        if(inicioXogo == true)
+        if(inicioXogo == true && finalXogo == false)
         {
             if(Input.GetKeyDown(KeyCode.C) || Input.GetMouseButtonDown(0))
             {

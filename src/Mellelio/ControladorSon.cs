@@ -79,7 +79,7 @@ public class ControladorSon : MonoBehaviour
             if(tempoVolume > 0f && baixarVolume == true)
             {
                 musicaBit[0].volume -= 0.02f;
-                tempoVolume += Time.deltaTime;
+                tempoVolume -= Time.deltaTime;
             }
             else if(tempoVolume <= 0 && baixarVolume == true)
             {
@@ -90,7 +90,7 @@ public class ControladorSon : MonoBehaviour
             if(tempoVolume > 0f && subirVolume == true)
             {
                 musicaBit[0].volume += 0.01f;
-                tempoVolume += Time.deltaTime;
+                tempoVolume -= Time.deltaTime;
             }
             else if(tempoVolume <= 0 && subirVolume == true)
             {

@@ -50,7 +50,7 @@ public class SegundaCarrilana : MonoBehaviour
 
     private void Update()
     {
-        if (!xogando)
+        if (!xogando && !baixarMusica)
         {
             camaraAchegamento.Priority = 30;
         }
@@ -63,7 +63,7 @@ public class SegundaCarrilana : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.X))
+        if (xogando && Input.GetKeyDown(KeyCode.X))
         {
             ForaDous();
         }

@@ -173,6 +173,7 @@ public class CaralladasCarrilanaMenu : MonoBehaviour
         else if(otomano)
         {
             invincible = true;
+            tOtomano = 0;
             otomanoObx.SetActive(true);
             musicaMenu.Stop();
             musicaInivincible.Play();

@@ -91,8 +91,8 @@ public class ChivatoTrigo : MonoBehaviour
             if (carrilActual == 2)
             {
                 trigoBorrarChivato[2].GetComponent<ChivatoTrigo>().Reaparicion();
-                trigoBorrar[0].SetActive(false);
-                trigoI = false;
+                trigoBorrar[2].SetActive(false);
+                trigoIII = false;
             }
             if (carrilActual == 3)
             {

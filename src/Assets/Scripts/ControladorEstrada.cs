@@ -305,7 +305,7 @@ public class ControladorEstrada : MonoBehaviour
                 StartCoroutine(ObstaculoTras());
             }
         }
-        if (distanciaPercorrida >= 10000)
+        if (distanciaPercorrida >= 8000)
         {
             //Do minuto 16 ata o final da partida
             if (obstaculoExtra > 5)
@@ -317,7 +317,7 @@ public class ControladorEstrada : MonoBehaviour
 
     private void SpawnBoost(int i)
     {
-        int probabilidadeBoost = Random.Range(0, 9);
+        int probabilidadeBoost = Random.Range(0, 10);
         if(probabilidadeBoost < 6)
         {
             boostsEscudo[i].SetActive(true);

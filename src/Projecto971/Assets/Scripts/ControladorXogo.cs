@@ -77,6 +77,7 @@ public class ControladorXogo : MonoBehaviour
         if(inicioXogo && !finalXogo)
         {
             Cursor.visible = false;
+            float distanciaAnterior = distanciaPercorrida;
             distanciaPercorrida += controladorEstrada.velocidadeAnimacion * avanceEstandar * Time.deltaTime;
             puntosBase = distanciaPercorrida / 50;
             puntos = puntosBase + puntosPickups;
@@ -136,7 +137,7 @@ public class ControladorXogo : MonoBehaviour
                 }
             }
 
-            if(distanciaPercorrida >= 2000 && distanciaPercorrida <= 2005)
+            if(distanciaAnterior <= 2000 && distanciaPercorrida >= 2000)
             {
                 controladorEstrada.SpawnVentolin();
             }

@@ -67,7 +67,7 @@ public class VelocidadePickup : MonoBehaviour
                 {
                     ReinicioPos(coll.gameObject.layer);
                 }
-                ReinicioPos(coll.gameObject.layer);
+                else if(coll.gameObject.layer != 10) { ReinicioPos(coll.gameObject.layer); }
             }
         }
 
@@ -80,7 +80,7 @@ public class VelocidadePickup : MonoBehaviour
             {
                 ReinicioPos(coll.gameObject.layer);
             }
-            if(this.gameObject.layer == 14 && this.gameObject.layer == 15 && coll.gameObject.layer == 10)
+            if((this.gameObject.layer == 14 || this.gameObject.layer == 15) && coll.gameObject.layer == 10)
             {
                 ReinicioPos(coll.gameObject.layer);
             }
