@@ -50,6 +50,34 @@ public class TendaTests
         Assert.Equal(0, PlayerPrefs.GetInt("carrilana"));
     }
 
+    [Theory]
+    [InlineData("premer tenda ObxectoSeleccionado reforzo")]
+    [InlineData("premer tenda MaisMetros")]
+    public void T2_mercar_unha_carrilana_non_merca_o_reforzo_escollido_antes(string escollido)
+    {
+        PlayerPrefs.SetFloat("puntos", 200);
+        Xogar("Tenda", "premer tenda CambioTenda", escollido, "premer tenda CambioTenda", "premer tenda SeguinteCarrilana", "premer tenda Mercar");
+        Assert.Equal(1, PlayerPrefs.GetInt("carrilanas"));
+        Assert.Equal(150f, PlayerPrefs.GetFloat("puntos"));
+        Assert.Equal(0, PlayerPrefs.GetInt("escudo"));
+        Assert.Equal(0f, PlayerPrefs.GetFloat("distanciaInicial"));
+    }
+
+    [Fact]
+    public void T3_mercar_reforzos_cobra_o_escollido_e_nada_sen_el()
+    {
+        PlayerPrefs.SetFloat("puntos", 400);
+        PlayerPrefs.SetFloat("distanciaInicial", 1000);
+        string saida = Abrir("Tenda", "premer tenda CambioTenda", "premer tenda Mercar");
+        Assert.DoesNotContain("MERCADO", saida);
+        saida = Seguir("premer tenda MaisMetros", "premer tenda Mercar");
+        Assert.Contains("texto mercarTextReforzo: QUE XA O TES, OH", saida);
+        Assert.Equal(400f, PlayerPrefs.GetFloat("puntos"));
+        Seguir("premer tenda MaisMetros", "premer tenda CambioTenda", "premer tenda Mercar", "premer tenda CambioTenda", "premer tenda Mercar");
+        Assert.Equal(2000f, PlayerPrefs.GetFloat("distanciaInicial"));
+        Assert.Equal(200f, PlayerPrefs.GetFloat("puntos"));
+    }
+
     [Fact]
     public void T3_mercar_metros_e_escudo_e_a_carreira_seguinte_comeza_con_eles()
     {

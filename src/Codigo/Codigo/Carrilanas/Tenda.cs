@@ -115,7 +115,9 @@ public class Tenda : MonoBehaviour
 
     public void Mercar()
     {
+        if (tendaActual && obxectoSelecionado != "metros" && obxectoSelecionado != "reforzo") { return; }
         if(!tendaActual) { custe = custesCarrilanas[carrilanaMostrada]; }
+        else if (obxectoSelecionado == "metros") { custe = 0.1f * metrosMostrados; } else { custe = 100; }
         if (puntos >= custe)
         {
             bool pasar = true;
@@ -135,20 +137,20 @@ public class Tenda : MonoBehaviour
             }
 
             //SISTEMA COMPRAR REFORZOS
-            if (obxectoSelecionado == "metros" && PlayerPrefs.GetFloat("distanciaInicial") <= metrosMostrados)
+            if (tendaActual && obxectoSelecionado == "metros" && PlayerPrefs.GetFloat("distanciaInicial") < metrosMostrados)
             { 
                 PlayerPrefs.SetFloat("distanciaInicial", metrosMostrados);
                 for (int i = 0; i < 4; i++) { metrosSprite[i].color = mercadoCor; }
                 botonMercarReforzoAnim.SetTrigger("Pulsado");
             }
-            else if(obxectoSelecionado == "metros" && PlayerPrefs.GetFloat("distanciaInicial") > metrosMostrados)
+            else if(tendaActual && obxectoSelecionado == "metros" && PlayerPrefs.GetFloat("distanciaInicial") >= metrosMostrados)
             {
                 pasar = false;
                 for (int i = 0; i < 4; i++) { metrosSprite[i].color = mercadoCor; }
                 botonMercarReforzoAnim.SetTrigger("Pulsado");
             }
 
-            if (obxectoSelecionado == "reforzo")
+            if (tendaActual && obxectoSelecionado == "reforzo")
             {
                 if (escudo >= 1) { pasar = false; }
                 if (escudo <= 0) { escudo = 1; }
@@ -206,6 +208,7 @@ public class Tenda : MonoBehaviour
         escollerText.text = "TELA QUE MERCAR"; escollerTextS.text = "TELA QUE MERCAR";
         if (carrilanas >= carrilanaMostrada)
         {
+            carrilanasSprites[carrilana].color = carrilanaMercadaCor;
             carrilana = carrilanaMostrada;
             PlayerPrefs.SetInt("carrilana", carrilana);
 
