@@ -145,7 +145,11 @@ public class Consola
             Type tipo = parametros[0].ParameterType;
             if (tipo == typeof(GameObject)) { valores[0] = Buscar(argumento); if (valores[0] == null) { return; } }
             else if (tipo == typeof(string)) { valores[0] = argumento; }
-            else { valores[0] = Convert.ChangeType(argumento, tipo, CultureInfo.InvariantCulture); }
+            else
+            {
+                try { valores[0] = Convert.ChangeType(argumento, tipo, CultureInfo.InvariantCulture); }
+                catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { Motor.sucesos.Add("non hai " + argumento); return; }
+            }
         }
         Motor.Chamar(mb, metodo, valores);
     }

@@ -278,6 +278,15 @@ public class XogoTests
     }
 
     [Fact]
+    public void Premer_sen_número_ou_cun_que_non_o_é_cóntao_e_segue()
+    {
+        string saida = Xogar("Xogo", "premer controladorXogo PuntosMais", "premer controladorXogo PuntosMais dous", "premer controladorXogo PuntosMais 2");
+        Assert.Contains("\nnon hai \n", saida);
+        Assert.Contains("\n\nnon hai dous\n\n", saida);
+        Assert.Equal(2f, Comp<ControladorXogo>("controladorXogo").puntosPickups);
+    }
+
+    [Fact]
     public void X7_o_volume_da_musica_baixa_e_volve_co_seu_tempo()
     {
         PlayerPrefs.SetInt("controisInicio", 1);
