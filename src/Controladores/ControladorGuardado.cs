@@ -162,26 +162,26 @@ public class ControladorGuardado : MonoBehaviour
         PlayerPrefs.SetInt("escudo", escudo);
     }
 
-    public void SumaPuntos(float f)
+    public void SumaPuntos(float cantidade)
     {
         if (puntos <= 0)
         {
             puntos = PlayerPrefs.GetFloat("puntos");
         }
 
-        puntos+=f;
+        puntos+=cantidade;
 
         PlayerPrefs.SetFloat("puntos", puntos);
     }
 
-    public void RestaPuntos(float f)
+    public void RestaPuntos(float cantidade)
     {
         if(puntos <= 0)
         {
             puntos = PlayerPrefs.GetFloat("puntos");
         }
 
-        puntos -= f;
+        puntos -= cantidade;
 
         PlayerPrefs.SetFloat("puntos", puntos);
     }

@@ -189,17 +189,17 @@ public class ControladorInterfaz : MonoBehaviour
             metrosSText.text = (distanciaPercorrida.ToString("#0000") + "m");
         }
 
-        float f = controladorXogo.puntos;
+        float puntos = controladorXogo.puntos;
 
-        if (f < 1000f)
+        if (puntos < 1000f)
         {
-            puntosText.text = (f.ToString("#000"));
-            puntosSText.text = (f.ToString("#000"));
+            puntosText.text = (puntos.ToString("#000"));
+            puntosSText.text = (puntos.ToString("#000"));
         }
-        else if (f >= 1000f)
+        else if (puntos >= 1000f)
         {
-            puntosText.text = (f.ToString("#0000"));
-            puntosSText.text = (f.ToString("#0000"));
+            puntosText.text = (puntos.ToString("#0000"));
+            puntosSText.text = (puntos.ToString("#0000"));
         }
 
         if (controladorPersonaxe.guitarra)
@@ -210,11 +210,11 @@ public class ControladorInterfaz : MonoBehaviour
             guitarraImaxe.color = imaxeInactiva;
         }
 
-        int v = controladorPersonaxe.ventolins;
+        int ventolins = controladorPersonaxe.ventolins;
 
-        numeroVentolins.text =(v.ToString()+"/3");
+        numeroVentolins.text =(ventolins.ToString()+"/3");
 
-        if (v > 0)
+        if (ventolins > 0)
         {
             numeroVentolins.color = imaxeActiva;
             ventolinImaxe.color = imaxeActiva;

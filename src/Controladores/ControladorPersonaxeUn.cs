@@ -515,7 +515,7 @@ public class ControladorPersonaxeUn : MonoBehaviour
     }
 
     public void Personaxe(ControladorXogo controladorXogoInput, ControladorGuardado controladorGuardadoInput, ControladorSon controladorSonInput, ControladorInterfaz controladorInterfazInput, ControladorEstrada controladorEstradaInput,
-        CinemachineVirtualCamera camaraAgachadoInput, ParticleSystem particolasInput)
+        CinemachineVirtualCamera camaraAgachadoInput, ParticleSystem particulasInvincibleInput)
     {
         controladorXogo = controladorXogoInput;
         controladorGuardado = controladorGuardadoInput;
@@ -523,6 +523,6 @@ public class ControladorPersonaxeUn : MonoBehaviour
         controladorInterfaz = controladorInterfazInput;
         controladorEstrada = controladorEstradaInput;
         camaraAgachado = camaraAgachadoInput;
-        particulasInvincible = particolasInput;
+        particulasInvincible = particulasInvincibleInput;
     }
 }

@@ -184,11 +184,11 @@ public class ControladorXogo : MonoBehaviour
         camaraPrincipal.Priority = 25;
 
         PlayerPrefs.SetFloat("distanciaInicial", 0);
-        float puntosReinicio = distanciaPercorrida / 2;
+        float distanciaReinicio = distanciaPercorrida / 2;
 
         if(distanciaPercorrida < 15000)
         {
-            PlayerPrefs.SetFloat("distanciaReinicio", puntosReinicio);
+            PlayerPrefs.SetFloat("distanciaReinicio", distanciaReinicio);
         }
         else if(distanciaPercorrida >= 15000)
         {
@@ -196,38 +196,38 @@ public class ControladorXogo : MonoBehaviour
         }
     }
     
-    public void PuntosMais(float f)
+    public void PuntosMais(float cantidade)
     {
-        puntosPickups += f;
+        puntosPickups += cantidade;
         controladorSon.PickupFilloas();
-        controladorInterfaz.OperacionPuntos(true, f);
+        controladorInterfaz.OperacionPuntos(true, cantidade);
     }
 
-    public void PuntosMenos(float f)
+    public void PuntosMenos(float cantidade)
     {
-        puntosPickups -= f;
+        puntosPickups -= cantidade;
         if(!controladorPersonaxe.otomano)
         {
             controladorSon.PerdaPuntos();
         }
-        controladorInterfaz.OperacionPuntos(false, f);
+        controladorInterfaz.OperacionPuntos(false, cantidade);
     }
 
-    public void PuntosMaisMulti(float f)
+    public void PuntosMaisMulti(float cantidade)
     {
-        puntosPickups += f;
+        puntosPickups += cantidade;
         controladorSon.PickupFilloas();
     }
 
-    public void Invincible(bool b)
+    public void Invincible(bool activo)
     {
-        if(b)
+        if(activo)
         {
             camaraInvincible.Priority = 50;
             filtroInvincible.SetActive(true);
             personaxe.GetComponent<CinemachineImpulseSource>().GenerateImpulse(3f);
         }
-        else if(!b)
+        else if(!activo)
         {
             camaraInvincible.Priority = 5;
             filtroInvincible.SetActive(false);

@@ -343,8 +343,8 @@ public class ObstaculosVisuais : MonoBehaviour
             }
         }
 
-        float ser = Random.Range(0f, 50f);
-        float capacidade = ser * velocidade * capado;
+        float azar = Random.Range(0f, 50f);
+        float capacidade = azar * velocidade * capado;
         if(capacidade > 80)
         {
             SpawnObstaculo(0);
