@@ -247,8 +247,7 @@ public class Records : MonoBehaviour
 
                 sonTrocado.Play();
 
-                float puntosRecord = 0;
-                puntosRecord = PlayerPrefs.GetFloat("record0");
+                float puntosRecord = PlayerPrefs.GetFloat("record0");
                 float puntosTotais = PlayerPrefs.GetFloat("puntos");
                 PlayerPrefs.SetFloat("puntos", puntosTotais + puntosRecord);
             }
@@ -275,8 +274,7 @@ public class Records : MonoBehaviour
 
                 sonTrocado.Play();
 
-                float puntosRecord = 0;
-                puntosRecord = PlayerPrefs.GetFloat("record0");
+                float puntosRecord = PlayerPrefs.GetFloat("record0");
                 float puntosTotais = PlayerPrefs.GetFloat("puntos");
                 PlayerPrefs.SetFloat("puntos", puntosTotais + puntosRecord);
             }
@@ -297,8 +295,7 @@ public class Records : MonoBehaviour
 
             sonTrocado.Play();
 
-            float puntosRecord = 0;
-            puntosRecord = PlayerPrefs.GetFloat("record0");
+            float puntosRecord = PlayerPrefs.GetFloat("record0");
             float puntosTotais = PlayerPrefs.GetFloat("puntos");
             PlayerPrefs.SetFloat("puntos", puntosTotais + puntosRecord);
         }

@@ -87,48 +87,46 @@ public class ControladorEstrada : MonoBehaviour
 
     public void SpawnObxecto()
     {
-        int carrilRandom = Random.Range(0, 2);
-        if(distanciaPercorrida < distanciaAereos && carrilRandom == 1)
+        int tipoRandom = Random.Range(0, 2);
+        if(distanciaPercorrida < distanciaAereos && tipoRandom == 1)
         {
-            carrilRandom = 0;
+            tipoRandom = 0;
         }
-        CarrilSpawn(carrilRandom);
+        CarrilSpawn(tipoRandom);
     }
 
 
     //Primeiro pickup en spawnear, para que comence o juego cunhas eas seguras
     public void SpawnNovoPickUp()
     {
-        int carrilComezo = 2;
-        CarrilSpawn(carrilComezo);
+        CarrilSpawn(2);
     }
 
     public void SpawnNovasFilloas()
     {
-        int carrilRandom = 3;
-        CarrilSpawn(carrilRandom);
+        CarrilSpawn(3);
     }
 
-    private void CarrilSpawn(int i)
+    private void CarrilSpawn(int tipo)
     {
         int carrilRandomColocacion = Random.Range(0, 3);
         //Chan
-        if(i == 0)
+        if(tipo == 0)
         {
             SpawnObstaculoChan(carrilRandomColocacion);
         }
         //Aereo
-        if(i == 1)
+        if(tipo == 1)
         {
             SpawnObstaculoAereo(carrilRandomColocacion);
         }
         //PickUp's
-        if(i == 2)
+        if(tipo == 2)
         {
             SpawnPickUp(carrilRandomColocacion);
         }
         //Filloas
-        if(i == 3)
+        if(tipo == 3)
         {
             SpawnFilloas(carrilRandomColocacion);
         }
@@ -339,7 +337,7 @@ public class ControladorEstrada : MonoBehaviour
         SpawnObstaculoChan(numeroRandomCarril);
     }
 
-    //Tronco, para que non spawnee duas veces na mesma liña, o 0.25 є o tempo que tarda en activarse o chivato
+    //Tronco, para que non spawnee duas veces na mesma liña, o 0.25 é o tempo que tarda en activarse o chivato
     public IEnumerator EsperaTronco()
     {
         yield return new WaitForSeconds(0.25f);
